@@ -222,7 +222,7 @@ namespace BusMapProject.BUS.BusinessLogic
 			DA dataAccessService = new DA();
 
             BusStopDTO busstop = new BusStopDTO();
-            busstop = dataAccessService.loadBSbyID(id);
+            busstop = dataAccessService.LoadBustopByID(id);
             if (busstop.BusStopStatus != status)
             {
                 busstop.BusStopStatus = status;
