@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Net;
 using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataAccess;
 using BusMapProject.BUS.DataTransferObject;
@@ -60,9 +61,12 @@ namespace BusMap.Tests
         public void DetailControlSavesTheStopAndRefusesALongName()
         {
             WC_BusStopViewDetailUI ui = new WC_BusStopViewDetailUI();
-            Assert.Equal("Chỉnh sửa trạm thành công", ui.UpdateBusStop("BS02", "Nhà hát Lớn", "10.772,106.69", 2));
+            Assert.Equal("Chỉnh sửa trạm thành công", ui.UpdateBusStop("BS02", "Nhà hát <Lớn>", "10.772,106.69", 2));
             Assert.Equal("Tên trạm dài quá 50 kí tự", ui.UpdateBusStop("BS02", new string('x', 51), "10.772,106.69", 2));
-            Assert.Equal(new[] { "Nhà hát Lớn", "10.772", "2" }, new[] { 2, 3, 5 }.Select(t => ProcessingBUSSTOPClass.LoadBStopDetail("BS02", t)));
+            Assert.ThrowsAny<Exception>(() => ui.UpdateBusStop("", "Nhà hát", "10.772,106.69", 2)); // chưa chọn trạm
+            Assert.Equal(new[] { "Nhà hát <Lớn>", "10.772", "2" }, new[] { 2, 3, 5 }.Select(t => ProcessingBUSSTOPClass.LoadBStopDetail("BS02", t)));
+            Assert.All(new[] { ProcessingBUSSTOPClass.LoadTable(), ProcessingBUSSTOPClass.LoadBSbyBRID(1), ProcessingBUSSTOPClass.SearchByName("Lớn") },
+                strTable => { Assert.DoesNotContain("<Lớn>", strTable); Assert.Contains("Nhà hát <Lớn></td>", WebUtility.HtmlDecode(strTable)); });
         }
 
         [Fact]
@@ -71,6 +75,9 @@ namespace BusMap.Tests
             Assert.Equal("Thêm trạm thành công", ProcessingBUSSTOPClass.addBStop(NewBusStop("T01", "Trạm thử", 20)));
             Assert.Contains(ProcessingBUSSTOPClass.bslist, bs => bs.BusStopID == "T01" && bs.BusStopName == "Trạm thử");
             Assert.Equal("Trạm T01 đã tồn tại trong hệ thống hoặc trùng tọa độ", ProcessingBUSSTOPClass.addBStop(NewBusStop("T01", "Trạm khác", 20)));
+            Assert.Equal("Trạm T01 đã tồn tại trong hệ thống hoặc trùng tọa độ", ProcessingBUSSTOPClass.addBStop(NewBusStop("T01", "Trạm khác", 21)));
+            new DA().InsertBusStop(NewBusStop("T03", "Trạm thử", 23)); // bslist chưa nạp lại: thêm lần nữa thì thủ tục báo lỗi
+            Assert.ThrowsAny<Exception>(() => ProcessingBUSSTOPClass.addBStop(NewBusStop("T03", "Trạm thử", 23)));
             Assert.Equal("Mã trạm dài quá 10 kí tự", ProcessingBUSSTOPClass.addBStop(NewBusStop("T0123456789", "Trạm thử", 21)));
             Assert.Equal("Tên trạm dài quá 50 kí tự", ProcessingBUSSTOPClass.addBStop(NewBusStop("T02", new string('x', 51), 22)));
             Assert.DoesNotContain(ProcessingBUSSTOPClass.bslist, bs => bs.BusStopID != "T01" && bs.BusStopID.StartsWith("T"));
@@ -81,6 +88,7 @@ namespace BusMap.Tests
         {
             Assert.Equal("Thay đổi tình trạng thành công", ProcessingBUSSTOPClass.changeStatus("BS09", 2));
             Assert.Equal("thất bại", ProcessingBUSSTOPClass.changeStatus("BS09", 2));
+            Assert.ThrowsAny<Exception>(() => ProcessingBUSSTOPClass.changeStatus("BS99", 2));
             Assert.Equal(2, ProcessingBUSSTOPClass.bslist.Single(bs => bs.BusStopID == "BS09").BusStopStatus);
         }
 
@@ -95,7 +103,7 @@ namespace BusMap.Tests
         [Fact]
         public void TableAndOneFieldOfAStop()
         {
-            Assert.Contains("<td style=color:#333>Lăng Cha Cả</td>", ProcessingBUSSTOPClass.LoadTable());
+            Assert.Contains("<td style=color:#333>Lăng Cha Cả</td>", WebUtility.HtmlDecode(ProcessingBUSSTOPClass.LoadTable()));
             Assert.Equal(new[] { "BS06", "Chợ Lớn", "10.78", "106.63", "1", "fail" }, new[] { 1, 2, 3, 4, 5, 6 }.Select(t => ProcessingBUSSTOPClass.LoadBStopDetail("BS06", t)));
         }
 

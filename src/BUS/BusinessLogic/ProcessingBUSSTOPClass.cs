@@ -43,7 +43,7 @@ namespace BusMapProject.BUS.BusinessLogic
 				sContentTable = sContentTable + "<td id =" + bs.BusStopID + " OnClick = clickedit(this.id)><a href=DefaultA.aspx?viewtype=stopdetailed><img src=/Images/1349443233_stock_macro-watch-variable.png width=20px title= Xem chi tiết border=0 /></a></td>" + "\n";
 				sContentTable = sContentTable + "<td style=color:#333>" + iSTT + "</td>" + "\n";
 				sContentTable = sContentTable + "<td style=color:#333>" + bs.BusStopID + "</td>" + "\n";
-				sContentTable = sContentTable + "<td style=color:#333>" + bs.BusStopName + "</td>" + "\n";
+				sContentTable = sContentTable + "<td style=color:#333>" + System.Net.WebUtility.HtmlEncode(bs.BusStopName) + "</td>" + "\n";
 				if (bs.BusStopStatus == 1) //mở
 				{
 					sContentTable = sContentTable+"<td><a href= # title=Mở><span style='color:green; font-weight:bold'>Mở </span><img src=/Images/1349458781_tick.png /></a></td>" + "\n";
@@ -84,7 +84,7 @@ namespace BusMapProject.BUS.BusinessLogic
                 sContentTable = sContentTable + "<td id =" + bs.BusStopID + " OnClick = clickedit(this.id)><a href=DefaultA.aspx?viewtype=stopdetailed><img src=/Images/1349443233_stock_macro-watch-variable.png width=20px title= Xem chi tiết border=0 /></a></td>" + "\n";
                 sContentTable = sContentTable + "<td style=color:#333>" + iSTT + "</td>" + "\n";
                 sContentTable = sContentTable + "<td style=color:#333>" + bs.BusStopID + "</td>" + "\n";
-                sContentTable = sContentTable + "<td style=color:#333>" + bs.BusStopName + "</td>" + "\n";
+                sContentTable = sContentTable + "<td style=color:#333>" + System.Net.WebUtility.HtmlEncode(bs.BusStopName) + "</td>" + "\n";
 
                 if (bs.BusStopStatus == 1) //mở
                 {
@@ -131,7 +131,7 @@ namespace BusMapProject.BUS.BusinessLogic
                 sContentTable = sContentTable + "<td id =" + bs.BusStopID + " OnClick = clickedit(this.id)><a href=DefaultA.aspx?viewtype=stopdetailed><img src=/Images/1349443233_stock_macro-watch-variable.png width=20px title= Xem chi tiết border=0 /></a></td>" + "\n";
                 sContentTable = sContentTable + "<td style=color:#333>" + iSTT + "</td>" + "\n";
                 sContentTable = sContentTable + "<td style=color:#333>" + bs.BusStopID + "</td>" + "\n";
-                sContentTable = sContentTable + "<td style=color:#333>" + bs.BusStopName + "</td>" + "\n";
+                sContentTable = sContentTable + "<td style=color:#333>" + System.Net.WebUtility.HtmlEncode(bs.BusStopName) + "</td>" + "\n";
 
                 if (bs.BusStopStatus == 1) //mở
                 {
@@ -151,8 +151,9 @@ namespace BusMapProject.BUS.BusinessLogic
             sContentTable = sContentTable + "</table>" + "\n";
 
             //Viết ra file.
+            lock (typeof(ProcessingBUSSTOPClass))
             using (System.IO.StreamWriter outFile =
-              new System.IO.StreamWriter(@"D:\importants.txt"))
+              new System.IO.StreamWriter(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "importants.txt")))
             {
                 outFile.Write(sContentTable);
             }
@@ -200,8 +201,7 @@ namespace BusMapProject.BUS.BusinessLogic
             {
                 if (bs.BusStopID.Equals(item.BusStopID) == true)
                 {
-                    if (bs.BusStopCoorX == item.BusStopCoorX && bs.BusStopCoorY == item.BusStopCoorY)
-                        return "Trạm " + bs.BusStopID + " đã tồn tại trong hệ thống hoặc trùng tọa độ";
+                    return "Trạm " + bs.BusStopID + " đã tồn tại trong hệ thống hoặc trùng tọa độ";
                 }
             }
             if(ProcessingCENTERClass.CheckInputValue(bs.BusStopID,10))

@@ -44,6 +44,7 @@ namespace BusMapProject.BUS.DataAccess
             string strMessageLog = "";
             ExecuteDA(ref strMessageLog, "SP_UPDATEBUSSTOPSTATUS", Parameter("@BS_ID", SqlDbType.NVarChar, 10, bs.BusStopID),
                 Parameter("@BS_STATUS", SqlDbType.Int, 0, iStatus));
+            if (strMessageLog != "") throw new Exception(strMessageLog);
         }
 
         //Các trạm của một tuyến, theo thứ tự trên tuyến
@@ -92,6 +93,7 @@ namespace BusMapProject.BUS.DataAccess
             ExecuteDA(ref strMessageLog, strProcedure, Parameter("@BS_ID", SqlDbType.NVarChar, 10, bs.BusStopID),
                 Parameter("@BS_NAME", SqlDbType.NVarChar, 100, bs.BusStopName), Parameter("@BS_COORX", SqlDbType.Float, 0, bs.BusStopCoorX),
                 Parameter("@BS_COORY", SqlDbType.Float, 0, bs.BusStopCoorY), Parameter("@BS_STATUS", SqlDbType.Int, 0, bs.BusStopStatus));
+            if (strMessageLog != "") throw new Exception(strMessageLog);
         }
 
         private static List<BusStopDTO> ToBusStopList(DataTable dt)

@@ -13,7 +13,7 @@ Tuyến số: <input id="txtRoute" type="text" />
     function clickedit(id) {
         WC_BusStopViewListUI.load(id);
         var strDetail = '';
-        for (var iType = 1; iType <= 5; iType++) strDetail += WC_BusStopViewListUI.LoadBusStopDetailType(iType) + ' | ';
+        for (var iType = 1; iType <= 5; iType++) strDetail += WC_BusStopViewListUI.LoadBusStopDetailType(iType).replace(/&/g, '&amp;').replace(/</g, '&lt;') + ' | ';
         document.getElementById('divDetail').innerHTML = strDetail + '<a href="DefaultA.aspx?viewtype=stopdetailed">Xem chi tiết</a>';
     }
 </script>
