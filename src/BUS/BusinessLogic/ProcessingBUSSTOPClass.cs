@@ -23,8 +23,6 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static string LoadBSbyBRID(int ID)
         {			
-			DA dataAccessService = new DA();
-
 			List<BusStopDTO> lstBusstop = DA.loadBusStopByRouteID(ID);
 			
 			int iSTT = 0;
@@ -64,8 +62,7 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static string LoadTable()
         {
-            List<BusStopDTO> bslist = new List<BusStopDTO>();
-            bslist = LoadBStopList();
+            List<BusStopDTO> bslist = LoadBStopList();
 
             int iSTT = 0;
             string sContentTable = "\n<table width=450 border=1 align=center class=dstram>\n";
@@ -110,8 +107,7 @@ namespace BusMapProject.BUS.BusinessLogic
         {
             DA dataAccessService = new DA();
 
-            List<BusStopDTO> bslist = new List<BusStopDTO>();
-            bslist = dataAccessService.LoadSearchBustopAsName(strBStopname);
+            List<BusStopDTO> bslist = dataAccessService.LoadSearchBustopAsName(strBStopname);
 
 
             int iSTT = 0;
@@ -164,8 +160,7 @@ namespace BusMapProject.BUS.BusinessLogic
         public static List<BusStopDTO> LoadBStopList()
         {
 			DA dataAccessService = new DA();
-            List<BusStopDTO> bslist = new List<BusStopDTO>();
-            bslist = dataAccessService.LoadAllBusStop();
+            List<BusStopDTO> bslist = dataAccessService.LoadAllBusStop();
            
 
             return bslist;
@@ -175,8 +170,7 @@ namespace BusMapProject.BUS.BusinessLogic
         {
 			DA dataAccessService = new DA();
 
-            BusStopDTO bustop = new BusStopDTO();
-            bustop = dataAccessService.LoadBustopByID(ID);
+            BusStopDTO bustop = dataAccessService.LoadBustopByID(ID);
 
             if (type == 1) return bustop.BusStopID;
             if (type == 2) return bustop.BusStopName;
@@ -191,7 +185,6 @@ namespace BusMapProject.BUS.BusinessLogic
         {
 			DA dataAccessService = new DA();
 
-            BusStopDTO busstop = new BusStopDTO();
             detail = dataAccessService.LoadBustopByID(id);
         }
 
@@ -221,8 +214,7 @@ namespace BusMapProject.BUS.BusinessLogic
         {
 			DA dataAccessService = new DA();
 
-            BusStopDTO busstop = new BusStopDTO();
-            busstop = dataAccessService.LoadBustopByID(id);
+            BusStopDTO busstop = dataAccessService.LoadBustopByID(id);
             if (busstop.BusStopStatus != status)
             {
                 busstop.BusStopStatus = status;
