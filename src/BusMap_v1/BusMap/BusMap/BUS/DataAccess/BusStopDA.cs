@@ -67,7 +67,7 @@ namespace BusMapProject.BUS.DataAccess
         }
 
         //Phuong thuc xem Bus Stop Detail theo BS_Name
-        public static DataTable ViewBusStopDetailByNameDA(ref string strMessageLog, String strBusStopID)
+        public static DataTable ViewBusStopDetailByNameDA(ref string strMessageLog, String strBusStopName)
         {
             cConnectDB DBObj = new cConnectDB();
             DataTable dt = new DataTable();
@@ -76,7 +76,7 @@ namespace BusMapProject.BUS.DataAccess
             SqlConnection SqlConn = new SqlConnection(DBObj.GetConnect());
             SqlCommand SqlCmd = new SqlCommand("SP_VIEWBUSSTOPDETAILBYNAME");
             //Tạo parameter
-            SqlCmd.Parameters.Add(new SqlParameter("@BS_NAME", SqlDbType.NVarChar, 100)).Value = strBusStopID;
+            SqlCmd.Parameters.Add(new SqlParameter("@BS_NAME", SqlDbType.NVarChar, 100)).Value = strBusStopName;
             SqlCmd.Connection = SqlConn;
             //Gọi thủ tục
             SqlCmd.CommandType = CommandType.StoredProcedure;

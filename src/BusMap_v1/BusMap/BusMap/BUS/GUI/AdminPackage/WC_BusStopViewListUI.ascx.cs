@@ -30,22 +30,22 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [Ajax.AjaxMethod]
         public Array loadAllBusStopCoorX()
         {
-            List<float> arrID = new List<float>();
+            List<float> arrCoorX = new List<float>();
             foreach(BusMapProject.BUS.DataTransferObject.BusStopDTO busstop in BusMapProject.BUS.BusinessLogic.ProcessingBUSSTOPClass.bslist)
             {
-                arrID.Add(busstop.BusStopCoorX);
+                arrCoorX.Add(busstop.BusStopCoorX);
             }
-            return arrID.ToArray();
+            return arrCoorX.ToArray();
         }
         [Ajax.AjaxMethod]
         public Array loadAllBusStopCoorY()
         {
-            List<float> arrID = new List<float>();
+            List<float> arrCoorY = new List<float>();
             foreach (BusMapProject.BUS.DataTransferObject.BusStopDTO busstop in BusMapProject.BUS.BusinessLogic.ProcessingBUSSTOPClass.bslist)
             {
-                arrID.Add(busstop.BusStopCoorY);
+                arrCoorY.Add(busstop.BusStopCoorY);
             }
-            return arrID.ToArray();
+            return arrCoorY.ToArray();
         }
         [Ajax.AjaxMethod]
         public string LoadBusStopByBRID(int n)
