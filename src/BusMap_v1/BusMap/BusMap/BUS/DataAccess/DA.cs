@@ -41,10 +41,8 @@ namespace BusMapProject.BUS.DataAccess
 
         public void UpdateBusStopStatus(BusStopDTO bs, int iStatus)
         {
-            string strMessageLog = "";
-            ExecuteDA(ref strMessageLog, "SP_UPDATEBUSSTOPSTATUS", Parameter("@BS_ID", SqlDbType.NVarChar, 10, bs.BusStopID),
+            ExecuteOrThrow("SP_UPDATEBUSSTOPSTATUS", Parameter("@BS_ID", SqlDbType.NVarChar, 10, bs.BusStopID),
                 Parameter("@BS_STATUS", SqlDbType.Int, 0, iStatus));
-            if (strMessageLog != "") throw new Exception(strMessageLog);
         }
 
         //Các trạm của một tuyến, theo thứ tự trên tuyến
@@ -89,10 +87,16 @@ namespace BusMapProject.BUS.DataAccess
 
         private static void ExecuteBusStop(string strProcedure, BusStopDTO bs)
         {
-            string strMessageLog = "";
-            ExecuteDA(ref strMessageLog, strProcedure, Parameter("@BS_ID", SqlDbType.NVarChar, 10, bs.BusStopID),
+            ExecuteOrThrow(strProcedure, Parameter("@BS_ID", SqlDbType.NVarChar, 10, bs.BusStopID),
                 Parameter("@BS_NAME", SqlDbType.NVarChar, 100, bs.BusStopName), Parameter("@BS_COORX", SqlDbType.Float, 0, bs.BusStopCoorX),
                 Parameter("@BS_COORY", SqlDbType.Float, 0, bs.BusStopCoorY), Parameter("@BS_STATUS", SqlDbType.Int, 0, bs.BusStopStatus));
+        }
+
+        //Thủ tục ghi dữ liệu: lỗi được ném ra cho tầng nghiệp vụ
+        private static void ExecuteOrThrow(string strProcedure, params SqlParameter[] arrParameter)
+        {
+            string strMessageLog = "";
+            ExecuteDA(ref strMessageLog, strProcedure, arrParameter);
             if (strMessageLog != "") throw new Exception(strMessageLog);
         }
 
